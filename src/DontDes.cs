@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class DontDes : MonoBehaviour
+{
+
+	// Use this for initialization
+	void Start ()
+	{
+		// Keeps this object alive across scene loads.
+		DontDestroyOnLoad(this.gameObject);
+	}
+}

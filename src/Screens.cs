@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Screens : MonoBehaviour
+{
+    public int N;
+
+
+    void Update()
+    {
+        if (Input.GetMouseButtonDown(0))
+        {
+            Debug.Log("gg");
+            // N is fixed, so every click writes over the same file.
+            Application.CaptureScreenshot("Screenshot" + N + ".png", 1);
+
+        }
+    }
+
+}

@@ -1,0 +1,101 @@
+using UnityEngine;
+using Steamworks;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public class SteamController : MonoBehaviour
+{
+
+    public bool[] ach;
+    void Awake()
+    {
+
+        if (!SteamManager.Initialized) { return; }
+
+        string name = SteamFriends.GetPersonaName();
+        Debug.Log(name);
+
+
+    }
+
+    /// <summary>
+    /// ach needs at least five entries. Its flags stop repeat calls within a session but are not
+    /// saved between runs.
+    /// </summary>
+    void Update()
+    {
+        Scene AnoteherScene = SceneManager.GetActiveScene();
+
+        // Build indices 3, 5, 15, 20 and 25 unlock the achievements with the matching names.
+        if (AnoteherScene.buildIndex == 3 && ach[0] == false)
+        {
+
+
+
+            CheckAchive("First");
+            ach[0] = true;
+
+        }
+
+        if (AnoteherScene.buildIndex == 5 && ach[1] == false)
+        {
+
+
+            CheckAchive("Friend");
+            ach[1] = true;
+
+        }
+
+        if (AnoteherScene.buildIndex == 15 && ach[2] == false)
+        {
+
+            CheckAchive("Dead");
+            ach[2] = true;
+
+
+        }
+
+        if (AnoteherScene.buildIndex == 20 && ach[3] == false)
+        {
+
+            CheckAchive("Good");
+            ach[3] = true;
+
+        }
+
+        if (AnoteherScene.buildIndex == 25 && ach[4] == false)
+        {
+
+            CheckAchive("Play");
+            ach[4] = true;
+
+        }
+
+    }
+    public void CheckAchive(string achiveName)
+    {
+        bool Check = false;
+        if (SteamManager.Initialized)
+        {
+            // Only unset achievements are set and stored, so reaching the level again sends
+            // nothing more. Nothing happens when Steam is not initialized.
+            SteamUserStats.GetAchievement(achiveName, out Check);
+
+            if (Check == true)
+            {
+                Debug.Log("True");
+            }
+
+            if (Check == false)
+            {
+                SteamUserStats.SetAchievement(achiveName);
+                SteamUserStats.StoreStats();
+                Debug.Log(achiveName);
+
+            }
+        }
+
+    }
+
+
+}
