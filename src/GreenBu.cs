@@ -12,7 +12,7 @@ public class GreenBu : MonoBehaviour
 
 		if (isPlayer)
 		{
-			if (InfoBox.color.a < 254)
+			if (InfoBox.color.a < 1)
 			{
 				// Alpha rises by deltaTime, so a full fade takes about one second.
 				InfoBox.color = new Color(InfoBox.color.r, InfoBox.color.g, InfoBox.color.b, InfoBox.color.a + Time.deltaTime);

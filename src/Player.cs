@@ -47,7 +47,6 @@ public class Player : MonoBehaviour
             // set.
             if (Input.GetAxisRaw("Horizontal") < 0.8f)
             {
-                pauseTime = 0f;
                 right = false;
             }
             if (Input.GetAxisRaw("Horizontal") < 0f)
@@ -59,7 +58,6 @@ public class Player : MonoBehaviour
             // negative side keeps it set.
             if (Input.GetAxisRaw("Horizontal") > -0.8f)
             {
-                pauseTime = 0;
                 left = false;
             }
             // jum stays true while up is held, so holding up gives one jump rather than one per
@@ -72,7 +70,6 @@ public class Player : MonoBehaviour
             }
             if (Input.GetAxisRaw("Vertical") <= 0f && JumpT == true)
             {
-                pauseTime = 0f;
                 jumpY = false;
                 jum = false;
             }
@@ -160,6 +157,7 @@ public class Player : MonoBehaviour
             // isEnd blocks input in Update and stops Left and Right from moving the player.
             isEnd = true;
             PlayerS.PlayOneShot(deaths, 0.3f);
+            gameObject.GetComponent<SpriteRenderer>().enabled = false;
             boom.GetComponent<Animation>().Play("Destroy");
         }
 

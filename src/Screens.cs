@@ -11,8 +11,8 @@ public class Screens : MonoBehaviour
         if (Input.GetMouseButtonDown(0))
         {
             Debug.Log("gg");
-            // N is fixed, so every click writes over the same file.
             Application.CaptureScreenshot("Screenshot" + N + ".png", 1);
+            N++;
 
         }
     }
