@@ -290,6 +290,7 @@ namespace UnityEngine
 
 		static bool Live(GameObject o) => o.activeSelf && Objects.Contains(o);
 
+		// Start goes to the components not started yet, every other message to those started.
 		static void Send(string message)
 		{
 			foreach (GameObject o in Objects.ToArray())
