@@ -22,7 +22,11 @@ namespace Steamworks
 			return true;
 		}
 
-		public static bool SetAchievement(string pchName) => achieved.Add(pchName) || true;
+		public static bool SetAchievement(string pchName)
+		{
+			achieved.Add(pchName);
+			return true;
+		}
 
 		public static bool StoreStats()
 		{

@@ -263,6 +263,11 @@ namespace UnityEngine
 			Objects.Clear();
 			touching.Clear();
 			Input.held.Clear();
+			Load(index);
+		}
+
+		static void Load(int index)
+		{
 			active = index;
 			next = -1;
 			Build(index);
@@ -282,9 +287,7 @@ namespace UnityEngine
 			if (next >= 0)
 			{
 				Objects.RemoveAll(o => !o.kept);
-				active = next;
-				next = -1;
-				Build(active);
+				Load(next);
 			}
 		}
 
