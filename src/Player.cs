@@ -3,18 +3,18 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 /// <summary>
 /// Reads raw input in Update and applies movement and jumps in FixedUpdate; the left, right and
-/// jumpY flags carry intent between the two loops.
+/// jumpRequested flags carry intent between the two loops.
 /// </summary>
 public class Player : MonoBehaviour
 {
     public float MoveSpeed;
     public float JumpForce;
     public bool PC;
-    bool JumpT;
+    bool grounded;
     bool left;
     bool right;
-    bool jumpY;
-    bool jum;
+    bool jumpRequested;
+    bool jumpHeld;
     Rigidbody2D rig;
     float scalex;
     public GameObject boom;
@@ -60,18 +60,18 @@ public class Player : MonoBehaviour
             {
                 left = false;
             }
-            // jum stays true while up is held, so holding up gives one jump rather than one per
+            // jumpHeld stays true while up is held, so holding up gives one jump rather than one per
             // frame; it resets only once up is released while grounded.
-            if (Input.GetAxisRaw("Vertical") > 0f && JumpT == true && jum == false)
+            if (Input.GetAxisRaw("Vertical") > 0f && grounded == true && jumpHeld == false)
             {
                 pauseTime = 0;
-                jumpY = true;
-                jum = true;
+                jumpRequested = true;
+                jumpHeld = true;
             }
-            if (Input.GetAxisRaw("Vertical") <= 0f && JumpT == true)
+            if (Input.GetAxisRaw("Vertical") <= 0f && grounded == true)
             {
-                jumpY = false;
-                jum = false;
+                jumpRequested = false;
+                jumpHeld = false;
             }
             if (Input.anyKey == false)
             {
@@ -128,10 +128,10 @@ public class Player : MonoBehaviour
             Right();
 
         }
-        // jumpY is cleared before Jump so that one request gives one impulse.
-        if (jumpY == true)
+        // jumpRequested is cleared before Jump so that one request gives one impulse.
+        if (jumpRequested == true)
         {
-            jumpY = false;
+            jumpRequested = false;
             Jump();
         }
         // A hidden sprite and a finished boom animation together mark the end of the death effect;
@@ -149,7 +149,7 @@ public class Player : MonoBehaviour
         // jumping.
         if (col.gameObject.name == "Area")
         {
-            JumpT = true;
+            grounded = true;
         }
 
         if (col.gameObject.tag == "DieCollider")
@@ -167,7 +167,7 @@ public class Player : MonoBehaviour
     {
         if (col.gameObject.name == "Area")
         {
-            JumpT = true;
+            grounded = true;
         }
     }
 
@@ -175,7 +175,7 @@ public class Player : MonoBehaviour
     {
         if (col.gameObject.name == "Area")
         {
-            JumpT = false;
+            grounded = false;
         }
     }
     public void Jump()
