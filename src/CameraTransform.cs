@@ -9,8 +9,8 @@ public class CameraTransform : MonoBehaviour
 	public Transform Player;
 
 	private Camera cam;
-	private Vector3 camview1;
-	private Vector3 camview2;
+	private Vector3 viewBottom;
+	private Vector3 viewTop;
 
 	private bool move;
 	private bool move2;
@@ -29,20 +29,20 @@ public class CameraTransform : MonoBehaviour
 			if (MoveY)
 			{
 				// Within 9.5 units of the top edge, the camera rises 6.5 units per second.
-				if (Mathf.Abs(Player.transform.position.y - camview2.y) < 9.5f)
+				if (Mathf.Abs(Player.transform.position.y - viewTop.y) < 9.5f)
 				{
 					transform.Translate(0f, Time.deltaTime * 6.5f, 0f);
 				}
 
-				if (Mathf.Abs(Player.transform.position.y - camview1.y) < 9.5f)
+				if (Mathf.Abs(Player.transform.position.y - viewBottom.y) < 9.5f)
 				{
 					transform.Translate(0f, -Time.deltaTime * 6.5f, 0f);
 				}
 
 				// Edges are sampled after moving, so the next step compares against this step's
 				// view.
-				camview1 = cam.ViewportToWorldPoint(new Vector3(0.5f, 0f, cam.nearClipPlane));
-				camview2 = cam.ViewportToWorldPoint(new Vector3(0.5f, 1f, cam.nearClipPlane));
+				viewBottom = cam.ViewportToWorldPoint(new Vector3(0.5f, 0f, cam.nearClipPlane));
+				viewTop = cam.ViewportToWorldPoint(new Vector3(0.5f, 1f, cam.nearClipPlane));
 			}
 			
 			// Follows the player on x only strictly between StartPos.x and EndPos.x, and holds
@@ -59,11 +59,11 @@ public class CameraTransform : MonoBehaviour
 
 	void OnDrawGizmos()
 	{
-		// Edge markers are drawn only once camview1 has been set away from the origin.
-		if (camview1 != new Vector3(0f, 0f, 0f))
+		// Edge markers are drawn only once viewBottom has been set away from the origin.
+		if (viewBottom != Vector3.zero)
 		{
-			Gizmos.DrawSphere(camview1, 0.6f);
-			Gizmos.DrawSphere(camview2, 0.5f);
+			Gizmos.DrawSphere(viewBottom, 0.6f);
+			Gizmos.DrawSphere(viewTop, 0.5f);
 		}
 	}
 }

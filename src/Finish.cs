@@ -14,7 +14,7 @@ public class Finish : MonoBehaviour
 	private Image Panel;
 
 	private bool end;
-	private float l = 255f;
+	private float alpha = 255f;
 
 	public string XPath;
 
@@ -44,9 +44,9 @@ public class Finish : MonoBehaviour
 		{
 			// At 150 per second, fading from 255 to 0 takes about 1.7 s. The clamp keeps ToByte
 			// within 0 to 255.
-			l -= Time.deltaTime * 150f;
-			l = Mathf.Clamp(l, 0f, 255f);
-			Panel.color = new Color32(18, 26, 49, Convert.ToByte(l));
+			alpha -= Time.deltaTime * 150f;
+			alpha = Mathf.Clamp(alpha, 0f, 255f);
+			Panel.color = new Color32(18, 26, 49, Convert.ToByte(alpha));
 
 			if (Panel.color.a == 0)
 			{
@@ -58,9 +58,9 @@ public class Finish : MonoBehaviour
 		{
 			PanelB.SetActive(true);
 			// At 100 per second, the fade to opaque takes about 2.55 s.
-			l += Time.deltaTime * 100f;
-			l = Mathf.Clamp(l, 0f, 255f);
-			Panel.color = new Color32(18, 26, 49, Convert.ToByte(l));
+			alpha += Time.deltaTime * 100f;
+			alpha = Mathf.Clamp(alpha, 0f, 255f);
+			Panel.color = new Color32(18, 26, 49, Convert.ToByte(alpha));
 
 			if (Panel.color == new Color32(18, 26, 49, 255))
 			{

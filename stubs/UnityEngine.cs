@@ -11,7 +11,10 @@ namespace UnityEngine
 {
 	public record struct Vector2(float x, float y);
 
-	public record struct Vector3(float x, float y, float z);
+	public record struct Vector3(float x, float y, float z)
+	{
+		public static readonly Vector3 zero = new Vector3(0f, 0f, 0f);
+	}
 
 	public record struct Color(float r, float g, float b, float a);
 
