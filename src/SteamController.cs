@@ -12,8 +12,7 @@ public class SteamController : MonoBehaviour
 
         if (!SteamManager.Initialized) { return; }
 
-        string name = SteamFriends.GetPersonaName();
-        Debug.Log(name);
+        Debug.Log(SteamFriends.GetPersonaName());
 
 
     }
@@ -24,10 +23,10 @@ public class SteamController : MonoBehaviour
     /// </summary>
     void Update()
     {
-        Scene AnoteherScene = SceneManager.GetActiveScene();
+        Scene activeScene = SceneManager.GetActiveScene();
 
         // Build indices 3, 5, 15, 20 and 25 unlock the achievements with the matching names.
-        if (AnoteherScene.buildIndex == 3 && ach[0] == false)
+        if (activeScene.buildIndex == 3 && ach[0] == false)
         {
 
 
@@ -37,7 +36,7 @@ public class SteamController : MonoBehaviour
 
         }
 
-        if (AnoteherScene.buildIndex == 5 && ach[1] == false)
+        if (activeScene.buildIndex == 5 && ach[1] == false)
         {
 
 
@@ -46,7 +45,7 @@ public class SteamController : MonoBehaviour
 
         }
 
-        if (AnoteherScene.buildIndex == 15 && ach[2] == false)
+        if (activeScene.buildIndex == 15 && ach[2] == false)
         {
 
             CheckAchive("Dead");
@@ -55,7 +54,7 @@ public class SteamController : MonoBehaviour
 
         }
 
-        if (AnoteherScene.buildIndex == 20 && ach[3] == false)
+        if (activeScene.buildIndex == 20 && ach[3] == false)
         {
 
             CheckAchive("Good");
@@ -63,7 +62,7 @@ public class SteamController : MonoBehaviour
 
         }
 
-        if (AnoteherScene.buildIndex == 25 && ach[4] == false)
+        if (activeScene.buildIndex == 25 && ach[4] == false)
         {
 
             CheckAchive("Play");
@@ -72,25 +71,25 @@ public class SteamController : MonoBehaviour
         }
 
     }
-    public void CheckAchive(string achiveName)
+    public void CheckAchive(string achievementName)
     {
-        bool Check = false;
+        bool achieved = false;
         if (SteamManager.Initialized)
         {
             // Only unset achievements are set and stored, so reaching the level again sends
             // nothing more. Nothing happens when Steam is not initialized.
-            SteamUserStats.GetAchievement(achiveName, out Check);
+            SteamUserStats.GetAchievement(achievementName, out achieved);
 
-            if (Check == true)
+            if (achieved == true)
             {
                 Debug.Log("True");
             }
 
-            if (Check == false)
+            if (achieved == false)
             {
-                SteamUserStats.SetAchievement(achiveName);
+                SteamUserStats.SetAchievement(achievementName);
                 SteamUserStats.StoreStats();
-                Debug.Log(achiveName);
+                Debug.Log(achievementName);
 
             }
         }
