@@ -7,10 +7,11 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test a job, on the example's level: build it, hold keys for frames, read the result. The
-/// engine is one world, so the tests stay in this one class and run one at a time.
+/// One test for each thing the game does, on the example's level: build it, hold keys for frames,
+/// read the result. The engine is one world, so the tests stay in this one class and run one at a
+/// time.
 /// </summary>
-public class JobTests
+public class GameTests
 {
 	static void Run(int frames, params KeyCode[] keys)
 	{
